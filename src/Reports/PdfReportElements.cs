@@ -176,7 +176,7 @@ namespace Reports
         private PdfPTable CrearTablaSellos()
         {
             // Fonts
-            Font fontNormal = new Font(Font.FontFamily.HELVETICA, 8, Font.NORMAL, BaseColor.BLACK);
+            Font fontNormal = new Font(Font.HELVETICA, 8, Font.NORMAL, BaseColor.Black);
 
             // Create a 6-column table
             PdfPTable table = new PdfPTable(6);
@@ -188,8 +188,8 @@ namespace Reports
             table.SpacingAfter = 5f;
 
             // Add Title Row (Observaciones)
-            PdfPCell titleCell = new PdfPCell(new Phrase("Observaciones", new Font(Font.FontFamily.HELVETICA, 8, Font.BOLD, BaseColor.BLACK)));
-            titleCell.BackgroundColor = BaseColor.LIGHT_GRAY; // Light gray background
+            PdfPCell titleCell = new PdfPCell(new Phrase("Observaciones", new Font(Font.HELVETICA, 8, Font.BOLD, BaseColor.Black)));
+            titleCell.BackgroundColor = BaseColor.LightGray; // Light gray background
             titleCell.HorizontalAlignment = Element.ALIGN_LEFT;
             titleCell.VerticalAlignment = Element.ALIGN_CENTER;
             titleCell.Colspan = 6;  // Span across 6 columns
@@ -253,6 +253,8 @@ namespace Reports
             dollarCell.Border = Rectangle.BOX;
 
             // Add content to the table
+            table.AddCell(titleCell);
+            table.AddCell(memoCell);
             table.AddCell(resolutionTitleCell);
             table.AddCell(resolutionDetailCell);
             table.AddCell(bankingInfoTitleCell);

@@ -106,7 +106,7 @@ namespace Reports
 
         private PdfPCell getCellBoldSuperTitle(string textCell, int colspan = 1, int horizontalAignment = 0, bool includeBorder = false)
         {
-            standarBoldFont = new Font(Font.FontFamily.HELVETICA, 15f, Font.BOLD, BaseColor.BLACK);
+            standarBoldFont = new Font(Font.HELVETICA, 15f, Font.BOLD, BaseColor.Black);
 
             PdfPCell pdfPCell = new PdfPCell(new Phrase(textCell, standarBoldFont));
             pdfPCell.HorizontalAlignment = horizontalAignment;
@@ -120,7 +120,7 @@ namespace Reports
 
         private PdfPCell getCellBoldTitle(string textCell, int colspan = 1, int horizontalAignment = 0, bool includeBorder = true)
         {
-            standarBoldFont = new Font(Font.FontFamily.HELVETICA, 7f, Font.BOLD, BaseColor.BLACK);
+            standarBoldFont = new Font(Font.HELVETICA, 7f, Font.BOLD, BaseColor.Black);
 
             PdfPCell pdfPCell = new PdfPCell(new Phrase(textCell, standarBoldFont));
             pdfPCell.HorizontalAlignment = horizontalAignment;
@@ -134,7 +134,7 @@ namespace Reports
 
         private PdfPCell getCellBoldContent(string textCell, int colspan = 1, int horizontalAignment = 0, bool includeBorder = true)
         {
-            standarBoldFont = new Font(Font.FontFamily.HELVETICA, 7f, Font.NORMAL, BaseColor.BLACK);
+            standarBoldFont = new Font(Font.HELVETICA, 7f, Font.NORMAL, BaseColor.Black);
 
             PdfPCell pdfPCell = new PdfPCell(new Phrase(textCell, standarBoldFont));
             pdfPCell.HorizontalAlignment = horizontalAignment;
@@ -151,8 +151,8 @@ namespace Reports
             pdfPCell.HorizontalAlignment = 0;
             pdfPCell.VerticalAlignment = Element.ALIGN_TOP;
             pdfPCell.Border = Rectangle.TOP_BORDER | Rectangle.BOTTOM_BORDER;
-            pdfPCell.BorderColorTop = (includeBorderTop) ? BaseColor.BLACK : BaseColor.WHITE;
-            pdfPCell.BorderColorBottom = (includeBorderBottom) ? BaseColor.BLACK : BaseColor.WHITE;
+            pdfPCell.BorderColorTop = (includeBorderTop) ? BaseColor.Black : BaseColor.White;
+            pdfPCell.BorderColorBottom = (includeBorderBottom) ? BaseColor.Black : BaseColor.White;
             pdfPCell.PaddingBottom = 3;
             pdfPCell.Colspan = colspan;
             return pdfPCell;
@@ -172,8 +172,8 @@ namespace Reports
                 pdfPCell.VerticalAlignment = Element.ALIGN_TOP;
                 pdfPCell.Colspan = colspan;
                 pdfPCell.Border = Rectangle.TOP_BORDER | Rectangle.BOTTOM_BORDER;
-                pdfPCell.BorderColorTop = (includeBorderTop) ? BaseColor.BLACK : BaseColor.WHITE;
-                pdfPCell.BorderColorBottom = (includeBorderBottom) ? BaseColor.BLACK : BaseColor.WHITE;
+                pdfPCell.BorderColorTop = (includeBorderTop) ? BaseColor.Black : BaseColor.White;
+                pdfPCell.BorderColorBottom = (includeBorderBottom) ? BaseColor.Black : BaseColor.White;
                 pdfPCell.PaddingBottom = 7;
                 pdfPCell.PaddingTop = 7;
 

@@ -60,8 +60,10 @@ namespace Reports
 
                 doc.Open();
 
-                doc.Add(new PdfPTable(3).AddCell(new PdfPCell(new Phrase("", 
-                    new Font(Font.FontFamily.HELVETICA, 8f, Font.BOLD, BaseColor.BLACK)))));
+                PdfPTable tableEspacio = new PdfPTable(3);
+                tableEspacio.AddCell(new PdfPCell(new Phrase("", 
+                    new Font(Font.HELVETICA, 8f, Font.BOLD, BaseColor.Black))));
+                doc.Add(tableEspacio);
                 
                 List<PdfPTable> elements = pdfReportNotaCreditoElements.createElements();
 
@@ -103,7 +105,7 @@ namespace Reports
                 BaseFont baseFont = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, true);
 
                 cb.BeginText(); // start writing text
-                cb.SetColorFill(BaseColor.LIGHT_GRAY);
+                cb.SetColorFill(BaseColor.LightGray);
                 cb.SetFontAndSize(baseFont, fontSize);
                 cb.ShowTextAligned(Element.ALIGN_CENTER, waterMarkText, xPosition, yPosition, angle);
                 cb.EndText(); // stop writing text
@@ -117,19 +119,19 @@ namespace Reports
 
         private void setSize()
         {
-            doc.SetPageSize(PageSize.LETTER);
+            doc.SetPageSize(PageSize.Letter);
             doc.SetMargins(40, 40, 130, 100);
         }
 
         private void setFonts()
         {
-            standarBoldFont = new Font(Font.FontFamily.HELVETICA, 8f, Font.BOLD, BaseColor.BLACK);
-            standarRedBoldFont = new Font(Font.FontFamily.HELVETICA, 8f, Font.BOLD, BaseColor.RED);
-            standarWhiteBoldFont = new Font(Font.FontFamily.HELVETICA, 8f, Font.BOLD, BaseColor.WHITE);
-            standarFont = new Font(Font.FontFamily.HELVETICA, 8f, Font.NORMAL, BaseColor.BLACK);
-            smallFont = new Font(Font.FontFamily.HELVETICA, 7f, Font.BOLD, BaseColor.BLACK);
-            standarGrayFont = new Font(Font.FontFamily.HELVETICA, 8f, Font.NORMAL, BaseColor.GRAY);
-            titleFontGray = new Font(Font.FontFamily.HELVETICA, 12f, Font.BOLD, BaseColor.GRAY);
+            standarBoldFont = new Font(Font.HELVETICA, 8f, Font.BOLD, BaseColor.Black);
+            standarRedBoldFont = new Font(Font.HELVETICA, 8f, Font.BOLD, BaseColor.Red);
+            standarWhiteBoldFont = new Font(Font.HELVETICA, 8f, Font.BOLD, BaseColor.White);
+            standarFont = new Font(Font.HELVETICA, 8f, Font.NORMAL, BaseColor.Black);
+            smallFont = new Font(Font.HELVETICA, 7f, Font.BOLD, BaseColor.Black);
+            standarGrayFont = new Font(Font.HELVETICA, 8f, Font.NORMAL, BaseColor.Gray);
+            titleFontGray = new Font(Font.HELVETICA, 12f, Font.BOLD, BaseColor.Gray);
         }
     }
 }

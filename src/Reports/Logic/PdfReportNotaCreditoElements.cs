@@ -192,7 +192,7 @@ namespace Reports
         private PdfPTable CrearTablaSellos()
         {
 
-            Font standarFontTableLeyendaText = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 8f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
+            Font standarFontTableLeyendaText = new iTextSharp.text.Font(Font.HELVETICA, 8f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
 
             PdfPTable tableFoot = new PdfPTable(6);
             float[] withs = new float[] { 2, 2, 3, 6, 3, 3 };
@@ -200,7 +200,7 @@ namespace Reports
             tableFoot.WidthPercentage = 100;
             tableFoot.SpacingAfter = 5;
 
-            PdfPCell cellTitleObservaciones = new PdfPCell(new Phrase("Observaciones", new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 8f, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK)))
+            PdfPCell cellTitleObservaciones = new PdfPCell(new Phrase("Observaciones", new iTextSharp.text.Font(Font.HELVETICA, 8f, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black)))
             {
                 BackgroundColor = new iTextSharp.text.BaseColor(0, 0, 128),
                 HorizontalAlignment = Element.ALIGN_LEFT,

@@ -48,7 +48,7 @@ namespace Reports
             string formatEmisor = NotaCreditoElectronica?.Emisor?.Identificacion?.Numero;
             if (formatEmisor.Length >= 4)
             {
-                formatEmisor = $"{formatEmisor.Substring(0, 1)}-{formatEmisor.Substring(1, 3)}-{formatEmisor.Substring(3)}";
+                formatEmisor = $"{formatEmisor.Substring(0, 1)}-{formatEmisor.Substring(1, 3)}-{formatEmisor.Substring(4)}";
             }
 
             table.SetWidths(new float[] { 5f, 5f });
@@ -56,7 +56,7 @@ namespace Reports
             table.AddCell(getCellBoldTitle("Número de cédula juridica ", 1, 2, false));
 
 
-            table.AddCell(getCellBoldContent(NotaCreditoElectronica?.Emisor?.Identificacion?.Numero ?? "", 1, 0, false));
+            table.AddCell(getCellBoldContent(formatEmisor ?? "", 1, 0, false));
 
 
 
@@ -104,7 +104,7 @@ namespace Reports
         private PdfPCell getCellBoldSuperTitle(string textCell, int colspan = 1, int horizontalAignment = PdfPCell.ALIGN_LEFT, bool includeBorder = false)
         {
 
-            standarBoldFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 15f, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+            standarBoldFont = new iTextSharp.text.Font(Font.HELVETICA, 15f, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
             PdfPCell cell = new PdfPCell(new Phrase(textCell, standarBoldFont))
             {
@@ -121,7 +121,7 @@ namespace Reports
         private PdfPCell getCellBoldTitle(string textCell, int colspan = 1, int horizontalAignment = PdfPCell.ALIGN_LEFT, bool includeBorder = true)
         {
 
-            standarBoldFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 7f, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+            standarBoldFont = new iTextSharp.text.Font(Font.HELVETICA, 7f, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
             PdfPCell cell = new PdfPCell(new Phrase(textCell, standarBoldFont))
             {
@@ -138,7 +138,7 @@ namespace Reports
         private PdfPCell getCellBoldContent(string textCell, int colspan = 1, int horizontalAignment = PdfPCell.ALIGN_LEFT, bool includeBorder = true)
         {
 
-            standarBoldFont = new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 7f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
+            standarBoldFont = new iTextSharp.text.Font(Font.HELVETICA, 7f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
 
             PdfPCell cell = new PdfPCell(new Phrase(textCell, standarBoldFont))
             {
@@ -160,8 +160,8 @@ namespace Reports
                 HorizontalAlignment = PdfPCell.ALIGN_LEFT,
                 VerticalAlignment = PdfPCell.ALIGN_TOP,
                 Border = PdfPCell.TOP_BORDER | PdfPCell.BOTTOM_BORDER,
-                BorderColorTop = includeBorderTop ? iTextSharp.text.BaseColor.BLACK : iTextSharp.text.BaseColor.WHITE,
-                BorderColorBottom = includeBorderBottom ? iTextSharp.text.BaseColor.BLACK : iTextSharp.text.BaseColor.WHITE,
+                BorderColorTop = includeBorderTop ? iTextSharp.text.BaseColor.Black : iTextSharp.text.BaseColor.White,
+                BorderColorBottom = includeBorderBottom ? iTextSharp.text.BaseColor.Black : iTextSharp.text.BaseColor.White,
                 PaddingBottom = 3,
                 Colspan = colspan
             };
@@ -185,8 +185,8 @@ namespace Reports
                     VerticalAlignment = PdfPCell.ALIGN_TOP,
                     Colspan = colspan,
                     Border = PdfPCell.TOP_BORDER | PdfPCell.BOTTOM_BORDER,
-                    BorderColorTop = includeBorderTop ? iTextSharp.text.BaseColor.BLACK : iTextSharp.text.BaseColor.WHITE,
-                    BorderColorBottom = includeBorderBottom ? iTextSharp.text.BaseColor.BLACK : iTextSharp.text.BaseColor.WHITE,
+                    BorderColorTop = includeBorderTop ? iTextSharp.text.BaseColor.Black : iTextSharp.text.BaseColor.White,
+                    BorderColorBottom = includeBorderBottom ? iTextSharp.text.BaseColor.Black : iTextSharp.text.BaseColor.White,
                     PaddingBottom = 7,
                     PaddingTop = 7
                 };

@@ -1,0 +1,6 @@
+namespace Model.Entities
+{
+    public class NotaCreditoElectronicaEmisor : Emisor
+    {
+    }
+}

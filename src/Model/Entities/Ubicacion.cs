@@ -1,0 +1,7 @@
+namespace Model.Entities
+{
+    public class Ubicacion
+    {
+        public string OtrasSenas { get; set; }
+    }
+}
