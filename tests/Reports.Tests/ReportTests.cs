@@ -15,7 +15,7 @@ namespace Reports.Tests
         static readonly Font bold = new Font(Font.HELVETICA, 8f, Font.BOLD, BaseColor.Black);
         static readonly Font normal = new Font(Font.HELVETICA, 8f, Font.NORMAL, BaseColor.Black);
 
-        static Emisor emisor = new NotaCreditoElectronicaEmisor
+        static NotaCreditoElectronicaEmisor emisor = new NotaCreditoElectronicaEmisor
         {
             Nombre = "EMPRESA DEMO S.A.",
             Identificacion = new Identificacion { Numero = "3101123456" }
@@ -30,7 +30,7 @@ namespace Reports.Tests
         {
             Clave = "50601012600310112345600100001030000000001",
             NumeroConsecutivo = "00100001030000000001",
-            Emisor = (NotaCreditoElectronicaEmisor)emisor,
+            Emisor = emisor,
             Receptor = new Receptor { Nombre = "CLIENTE EJEMPLO LTDA." },
             DetalleServicio = lineas,
             ResumenFactura = new ResumenFactura { TotalComprobante = 7500m },
