@@ -65,7 +65,7 @@ namespace Reports
             titleCellReceptor.PaddingBottom = 3;
             titleCellReceptor.BackgroundColor = new BaseColor(0, 0, 128); // Dark blue background
 
-            var plazoCredito = Factura?.PlazoCredito.StartsWith("0 d") ?? false ? "" : $"Plazo crédito: {Factura?.PlazoCredito}\n";
+            var plazoCredito = Factura?.PlazoCredito?.StartsWith("0 d") ?? false ? "" : $"Plazo crédito: {Factura?.PlazoCredito}\n";
 
             // Add Details Row
             PdfPCell detailsCellReceptor = new PdfPCell(new Phrase($"Nombre: {Factura?.Receptor?.Nombre ?? ""}\nNumero de cédula jurídica: {Factura?.Receptor?.Identificacion?.Numero ?? ""}\nCorreo electrónico: {Factura?.Receptor?.CorreoElectronico ?? ""}\n{plazoCredito}Otras señas: {Factura?.Receptor?.OtrasSenas ?? ""}\nTérminos de pago: {Factura?.Otros?.Terminos ?? ""}\nMetodo de pago: {Factura?.MedioPago ?? ""}", standarFont));

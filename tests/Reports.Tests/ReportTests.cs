@@ -40,6 +40,7 @@ namespace Reports.Tests
         static FacturaElectronica Factura(string receptor = "CLIENTE EJEMPLO LTDA.", string plazo = "30 días") => new FacturaElectronica
         {
             NumeroConsecutivo = "00100001010000000001",
+            FechaEmision = new DateTime(2026, 1, 5),
             Emisor = emisor,
             Receptor = new Receptor { Nombre = receptor },
             PlazoCredito = plazo,
@@ -76,9 +77,6 @@ namespace Reports.Tests
         {
             string file = Path.GetTempFileName();
             Assert.True(Create(file, nota, logoEmpresa, isPreview, waterMarkText));
-            // iTextSharp.LGPLv2.Core leaves the FileStream open after Close: let the report's stream be finalized
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             string text = PdfText(File.ReadAllBytes(file));
             File.Delete(file);
             return text;
@@ -113,12 +111,17 @@ namespace Reports.Tests
         }
 
         [Fact]
-        public void NotaCreditoWithBadLogoStillHasHeader()
+        public void NotaCreditoWithBadLogoOrNoCedulaStillHasHeader()
         {
             string text = CreateNota(Nota(), new byte[] { 1, 2, 3, 4 });
 
             Assert.Contains("00100001030000000001", text);
             Assert.Contains("50601012600310112345600100001030000000001", text);
+            Assert.Contains("3-101-123456", text);
+
+            var nota = Nota();
+            nota.Emisor = new NotaCreditoElectronicaEmisor { Nombre = "SIN CEDULA S.A." };
+            Assert.Contains("SIN CEDULA S.A.", CreateNota(nota, logo));
         }
 
         [Fact]
@@ -139,6 +142,11 @@ namespace Reports.Tests
             Assert.Contains(titulo, text);
             Assert.Contains("3-101-123456", text);
             Assert.Contains("00100001010000000001", text);
+            Assert.Contains(new DateTime(2026, 2, 4).ToShortDateString(), text);
+
+            text = Render((document, writer) =>
+                new PdfReportHeader(bold, normal, isNotaDeDebito) { Factura = Factura() }.createHeader(new byte[] { 1, 2, 3, 4 }, writer, document));
+            Assert.Contains("3-101-123456", text);
         }
 
         [Fact]
@@ -153,6 +161,9 @@ namespace Reports.Tests
             tables = elements.createElements();
             Assert.Equal(4, tables.Count);
             Assert.DoesNotContain("Plazo crédito", Render((document, writer) => document.Add(tables[0])));
+
+            elements.Factura = Factura(plazo: null);
+            Assert.Equal(4, elements.createElements().Count);
 
             elements.Factura = Factura();
             tables = elements.createElements();

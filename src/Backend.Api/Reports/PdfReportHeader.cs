@@ -67,6 +67,7 @@ namespace Reports
             PdfPTable tableCsdEmisor = new PdfPTable(4);
 
             string titulo = isNotaDeDebito ? "NOTA DE DÉBITO ELECTRÓNICA NO. " : "FACTURA ELECTRÓNICA NO. ";
+            int.TryParse(Factura?.PlazoCredito?.Split(' ')[0], out int diasPlazo);
 
             tableCsdEmisor.SetWidths(new float[] { 5f, 7f, 3f, 2f });
             tableCsdEmisor.AddCell(getCellBoldTitle(titulo, 1, 0, true));
@@ -76,7 +77,7 @@ namespace Reports
             tableCsdEmisor.AddCell(getCellBoldTitle("CLAVE NUMÉRICA ", 1, 0, true));
             tableCsdEmisor.AddCell(getCellBoldContent(Factura?.Clave, 1, 2, true));
             tableCsdEmisor.AddCell(getCellBoldTitle("FECHA DE VENCIMIENTO ", 1, 2, true));
-            tableCsdEmisor.AddCell(getCellBoldContent(Factura.FechaEmision.ToShortDateString() ?? "", 1, 2, true));
+            tableCsdEmisor.AddCell(getCellBoldContent(Factura.FechaEmision.AddDays(diasPlazo).ToShortDateString() ?? "", 1, 2, true));
 
             return tableCsdEmisor;
         }
@@ -181,6 +182,7 @@ namespace Reports
             catch (Exception ex)
             {
                 Console.WriteLine("ex: " + ex);
+                pdfPCell.Colspan = colspan;
             }
             return pdfPCell;
         }

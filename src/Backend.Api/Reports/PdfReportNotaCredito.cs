@@ -11,6 +11,7 @@ namespace Reports
     {
         Document doc;
         PdfWriter writer;
+        FileStream fs;
 
         Font standarBoldFont;
         Font standarRedBoldFont;
@@ -25,7 +26,7 @@ namespace Reports
         public PdfReportNotaCredito(string fileName, bool isPreview = false)
         {
             this.isPreview = isPreview;
-            FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None);
+            fs = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None);
 
 
             doc = new Document();
@@ -85,6 +86,7 @@ namespace Reports
                 thereWasAnError = false;
                 Console.WriteLine("Error: " + ex);
             }
+            fs.Close();
 
             return thereWasAnError;
         }

@@ -46,7 +46,7 @@ namespace Reports
             var textEmisor = NotaCreditoElectronica?.Emisor?.Nombre ?? "EMPRESA DEMO LTDA.";
 
             string formatEmisor = NotaCreditoElectronica?.Emisor?.Identificacion?.Numero;
-            if (formatEmisor.Length >= 4)
+            if (formatEmisor?.Length >= 4)
             {
                 formatEmisor = $"{formatEmisor.Substring(0, 1)}-{formatEmisor.Substring(1, 3)}-{formatEmisor.Substring(4)}";
             }
@@ -196,6 +196,7 @@ namespace Reports
             catch (Exception e)
             {
                 Console.WriteLine("ex: " + e.ToString());
+                cell.Colspan = colspan;
             }
 
             return cell;
