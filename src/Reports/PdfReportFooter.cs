@@ -34,7 +34,7 @@ namespace Reports
             c00.HorizontalAlignment = Element.ALIGN_CENTER;
             c00.VerticalAlignment = Element.ALIGN_TOP;
             c00.Colspan = 5;
-            c00.Border = 0;
+            c00.Border = Rectangle.NO_BORDER;
             c00.PaddingBottom = 3;
 
             var text = "";
@@ -43,7 +43,7 @@ namespace Reports
             c01.HorizontalAlignment = Element.ALIGN_CENTER;
             c01.VerticalAlignment = Element.ALIGN_TOP;
             c01.Colspan = 5;
-            c01.Border = 0;
+            c01.Border = Rectangle.NO_BORDER;
             c01.PaddingBottom = 3;
 
             PdfPCell c02 = new PdfPCell(new Phrase(""));
@@ -52,7 +52,7 @@ namespace Reports
             c02.HorizontalAlignment = Element.ALIGN_LEFT;
             c02.VerticalAlignment = Element.ALIGN_TOP;
             c02.Colspan = 1;
-            c02.Border = 0;
+            c02.Border = Rectangle.NO_BORDER;
             c02.PaddingTop = 3;
             c02.PaddingBottom = 3;
 
@@ -60,7 +60,7 @@ namespace Reports
             c03.HorizontalAlignment = Element.ALIGN_LEFT;
             c03.VerticalAlignment = Element.ALIGN_TOP;
             c03.Colspan = 1;
-            c03.Border = 0;
+            c03.Border = Rectangle.NO_BORDER;
             c03.PaddingBottom = 3;
 
 
@@ -68,21 +68,21 @@ namespace Reports
             c04.HorizontalAlignment = Element.ALIGN_CENTER;
             c04.VerticalAlignment = Element.ALIGN_TOP;
             c04.Colspan = 1;
-            c04.Border = 0;
+            c04.Border = Rectangle.NO_BORDER;
             c04.PaddingBottom = 3;
 
             PdfPCell c10 = new PdfPCell(new Phrase("", standarGrayFont));
             c10.HorizontalAlignment = Element.ALIGN_LEFT;
             c10.VerticalAlignment = Element.ALIGN_TOP;
             c10.Colspan = 1;
-            c10.Border = 0;
+            c10.Border = Rectangle.NO_BORDER;
             c10.PaddingBottom = 3;
 
             PdfPCell c11 = new PdfPCell(new Phrase("", standarFont));
             c11.HorizontalAlignment = Element.ALIGN_RIGHT;
             c11.VerticalAlignment = Element.ALIGN_TOP;
             c11.Colspan = 1;
-            c11.Border = 0;
+            c11.Border = Rectangle.NO_BORDER;
             c11.PaddingBottom = 3;
 
             footerTbl.AddCell(c00);

@@ -149,7 +149,7 @@ namespace Reports
         private PdfPCell getCellWrapper(iTextSharp.text.pdf.PdfPTable table, int colspan = 1, bool includeBorderTop = false, bool includeBorderBottom = false)
         {
             PdfPCell pdfPCell = new PdfPCell(table);
-            pdfPCell.HorizontalAlignment = 0;
+            pdfPCell.HorizontalAlignment = Element.ALIGN_LEFT;
             pdfPCell.VerticalAlignment = Element.ALIGN_TOP;
             pdfPCell.Border = Rectangle.TOP_BORDER | Rectangle.BOTTOM_BORDER;
             pdfPCell.BorderColorTop = (includeBorderTop) ? BaseColor.Black : BaseColor.White;

@@ -30,7 +30,7 @@ namespace Reports
                 HorizontalAlignment = PdfPCell.ALIGN_LEFT,
                 VerticalAlignment = PdfPCell.ALIGN_TOP,
                 Colspan = 2,
-                Border = 3 | 12,
+                Border = PdfPCell.BOX,
                 PaddingBottom = 3,
                 BackgroundColor = new iTextSharp.text.BaseColor(0, 0, 128)
             };
@@ -58,7 +58,7 @@ namespace Reports
                 HorizontalAlignment = PdfPCell.ALIGN_LEFT,
                 VerticalAlignment = PdfPCell.ALIGN_TOP,
                 Colspan = 2,
-                Border = 3 | 12,
+                Border = PdfPCell.BOX,
                 PaddingBottom = 3,
                 BackgroundColor = new iTextSharp.text.BaseColor(0, 0, 128)
             };
@@ -163,7 +163,7 @@ namespace Reports
                 HorizontalAlignment = PdfPCell.ALIGN_LEFT,
                 VerticalAlignment = PdfPCell.ALIGN_TOP,
                 Colspan = 1,
-                Border = 3 | 12,
+                Border = PdfPCell.BOX,
                 PaddingBottom = 3
             };
             PdfPCell cellInfoResumenFactura = new PdfPCell(new Phrase(totalInfo, standarFont))
@@ -171,7 +171,7 @@ namespace Reports
                 HorizontalAlignment = PdfPCell.ALIGN_LEFT,
                 VerticalAlignment = PdfPCell.ALIGN_TOP,
                 Colspan = 1,
-                Border = 3 | 12,
+                Border = PdfPCell.BOX,
                 PaddingBottom = 3
             };
             tableDetalleResumenFactura.AddCell(cellInfoDetalleFactura);
@@ -207,7 +207,7 @@ namespace Reports
                 VerticalAlignment = Element.ALIGN_CENTER,
                 Colspan = 6,
                 PaddingBottom = 3,
-                Border = 3 | 12
+                Border = PdfPCell.BOX
             };
             PdfPCell cellContentObservaciones = new PdfPCell(new Phrase(this.NotaCredito.Memo, standarFontTableLeyendaText))
             {
@@ -215,7 +215,7 @@ namespace Reports
                 VerticalAlignment = PdfPCell.ALIGN_CENTER,
                 Colspan = 6,
                 PaddingBottom = 3,
-                Border = 3 | 12,
+                Border = PdfPCell.BOX,
             };
 
             PdfPCell cellTitleResolucion = new PdfPCell(new Phrase("Resolución", standarWhiteBoldFont))
@@ -225,7 +225,7 @@ namespace Reports
                 VerticalAlignment = Element.ALIGN_CENTER,
                 Colspan = 6,
                 PaddingBottom = 3,
-                Border = 3 | 12
+                Border = PdfPCell.BOX
             };
 
             string resolucionValue = $"AUTORIZADA MEDIANTE RESOLUCIÓN {this.NotaCredito?.Normativa?.NumeroResolucion} DE FECHA {this.NotaCredito?.Normativa?.FechaResolucion} DE LA DIRECCION GENERAL DE TRIBUTACION.\n";
@@ -235,7 +235,7 @@ namespace Reports
                 VerticalAlignment = PdfPCell.ALIGN_CENTER,
                 Colspan = 6,
                 PaddingBottom = 3,
-                Border = 3 | 12
+                Border = PdfPCell.BOX
             };
 
             /* Informacion Bancaria*/
@@ -246,7 +246,7 @@ namespace Reports
                 VerticalAlignment = Element.ALIGN_CENTER,
                 Colspan = 6,
                 PaddingBottom = 3,
-                Border = 3 | 12
+                Border = PdfPCell.BOX
             };
 
             string bancoValue = "COLONES\nCTA 000000001\nCC 00000000000000001\nIBAN CR00000000000000000001";
@@ -258,7 +258,7 @@ namespace Reports
                 VerticalAlignment = PdfPCell.ALIGN_CENTER,
                 Colspan = 3,
                 PaddingBottom = 3,
-                Border = 3 | 12
+                Border = PdfPCell.BOX
             };
 
             PdfPCell cellContentBanco2 = new PdfPCell(new Phrase(bancoValue2, standarFontTableLeyendaText))
@@ -267,7 +267,7 @@ namespace Reports
                 VerticalAlignment = PdfPCell.ALIGN_CENTER,
                 Colspan = 3,
                 PaddingBottom = 3,
-                Border = 3 | 12
+                Border = PdfPCell.BOX
             };
 
             tableFoot.AddCell(cellTitleObservaciones);
