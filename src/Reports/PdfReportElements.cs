@@ -215,9 +215,9 @@ namespace Reports
             resolutionTitleCell.Border = Rectangle.BOX;
 
             // Add Resolution Details
-            string memo = $"AUTORIZADA MEDIANTE RESOLUCIÓN {Factura?.Normativa?.NumeroResolucion} DE FECHA {Factura?.Normativa?.FechaResolucion} DE LA DIRECCION GENERAL DE TRIBUTACION.\n";
+            string resolucion = $"AUTORIZADA MEDIANTE RESOLUCIÓN {Factura?.Normativa?.NumeroResolucion} DE FECHA {Factura?.Normativa?.FechaResolucion} DE LA DIRECCION GENERAL DE TRIBUTACION.\n";
 
-            PdfPCell resolutionDetailCell = new PdfPCell(new Phrase(memo, fontNormal));
+            PdfPCell resolutionDetailCell = new PdfPCell(new Phrase(resolucion, fontNormal));
             resolutionDetailCell.HorizontalAlignment = Element.ALIGN_LEFT;
             resolutionDetailCell.VerticalAlignment = Element.ALIGN_CENTER;
             resolutionDetailCell.Colspan = 6;  // Span across 6 columns

@@ -36,7 +36,7 @@ namespace Reports
 
         public bool create(Imagen logoEmpresa, Imagen logoGalteto, string waterMarkText = "")
         {
-            bool thereWasAnError = true;
+            bool created = true;
 
             try
             {
@@ -83,12 +83,12 @@ namespace Reports
             }
             catch (Exception ex)
             {
-                thereWasAnError = false;
+                created = false;
                 Console.WriteLine("Error: " + ex);
             }
             fs.Close();
 
-            return thereWasAnError;
+            return created;
         }
 
         private void setWaterMark(string waterMarkText)

@@ -124,14 +124,14 @@ namespace Reports
 
             if (NotaCredito?.DetalleServicio != null && NotaCredito?.DetalleServicio.Length != 0)
             {
-                foreach (var temp in NotaCredito.DetalleServicio)
+                foreach (var linea in NotaCredito.DetalleServicio)
                 {
-                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(temp.NumeroLinea.ToString(), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_CENTER });
-                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(temp.Cantidad.ToString(), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_CENTER });
-                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(temp.UnidadMedida.ToUpper(), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_CENTER });
-                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(temp.Detalle, standarFont)));
-                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(temp.PrecioUnitario.ToString("N2"), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_RIGHT });
-                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(temp.MontoTotalLinea.ToString("N2"), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_RIGHT });
+                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(linea.NumeroLinea.ToString(), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_CENTER });
+                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(linea.Cantidad.ToString(), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_CENTER });
+                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(linea.UnidadMedida.ToUpper(), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_CENTER });
+                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(linea.Detalle, standarFont)));
+                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(linea.PrecioUnitario.ToString("N2"), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_RIGHT });
+                    tableDetalleServicio.AddCell(new PdfPCell(new Phrase(linea.MontoTotalLinea.ToString("N2"), standarFont)) { HorizontalAlignment = PdfPCell.ALIGN_RIGHT });
                 }
             }
 
@@ -142,13 +142,13 @@ namespace Reports
             tableDetalleResumenFactura.SpacingAfter = 10;
 
 
-            string CodicoMoneda = "";
-            CodicoMoneda += $"Código Moneda: {NotaCredito?.ResumenFactura?.CodigoMoneda}";
-            CodicoMoneda += $"\nTipo Cambio:{NotaCredito?.ResumenFactura?.TipoCambio}";
-            CodicoMoneda += $"\nTotal Mercancias Gravadas: {NotaCredito?.ResumenFactura?.TotalMercanciasGravadas.ToString("N2")}";
-            CodicoMoneda += $"\nTotal Mercancias Exentas: {NotaCredito?.ResumenFactura?.TotalMercanciasExentas.ToString("N2")}";
-            CodicoMoneda += $"\nTotal Gravado: {NotaCredito?.ResumenFactura?.TotalGravado.ToString("N2")}";
-            CodicoMoneda += $"\nTotal Exento:{NotaCredito?.ResumenFactura?.TotalExento.ToString("N2")}";
+            string detalleInfo = "";
+            detalleInfo += $"Código Moneda: {NotaCredito?.ResumenFactura?.CodigoMoneda}";
+            detalleInfo += $"\nTipo Cambio:{NotaCredito?.ResumenFactura?.TipoCambio}";
+            detalleInfo += $"\nTotal Mercancias Gravadas: {NotaCredito?.ResumenFactura?.TotalMercanciasGravadas.ToString("N2")}";
+            detalleInfo += $"\nTotal Mercancias Exentas: {NotaCredito?.ResumenFactura?.TotalMercanciasExentas.ToString("N2")}";
+            detalleInfo += $"\nTotal Gravado: {NotaCredito?.ResumenFactura?.TotalGravado.ToString("N2")}";
+            detalleInfo += $"\nTotal Exento:{NotaCredito?.ResumenFactura?.TotalExento.ToString("N2")}";
 
             string totalInfo = "";
 
@@ -158,7 +158,7 @@ namespace Reports
             totalInfo += $"\nTotal Impuesto: {NotaCredito?.ResumenFactura?.TotalImpuesto.ToString("N2")}";
             totalInfo += $"\nTotal Comprobante: {NotaCredito?.ResumenFactura?.TotalComprobante.ToString("N2")}";
 
-            PdfPCell cellInfoDetalleFactura = new PdfPCell(new Phrase(CodicoMoneda, standarFont))
+            PdfPCell cellInfoDetalleFactura = new PdfPCell(new Phrase(detalleInfo, standarFont))
             {
                 HorizontalAlignment = PdfPCell.ALIGN_LEFT,
                 VerticalAlignment = PdfPCell.ALIGN_TOP,

@@ -177,9 +177,9 @@ namespace Reports
             try
             {
 
-                iTextSharp.text.Image imageBytes = iTextSharp.text.Image.GetInstance(bytes);
-                imageBytes.ScaleAbsolute(80f, 100f);
-                cell = new PdfPCell(new PdfPCell(imageBytes, true))
+                iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(bytes);
+                image.ScaleAbsolute(80f, 100f);
+                cell = new PdfPCell(new PdfPCell(image, true))
                 {
                     HorizontalAlignment = PdfPCell.ALIGN_CENTER,
                     VerticalAlignment = PdfPCell.ALIGN_TOP,
