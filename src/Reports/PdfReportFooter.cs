@@ -37,9 +37,7 @@ namespace Reports
             c00.Border = Rectangle.NO_BORDER;
             c00.PaddingBottom = 3;
 
-            var text = "";
-
-            PdfPCell c01 = new PdfPCell(new Phrase(text, standarGrayFont));
+            PdfPCell c01 = new PdfPCell(new Phrase("", standarGrayFont));
             c01.HorizontalAlignment = Element.ALIGN_CENTER;
             c01.VerticalAlignment = Element.ALIGN_TOP;
             c01.Colspan = 5;

@@ -146,7 +146,7 @@ namespace Reports
             return pdfPCell;
         }
 
-        private PdfPCell getCellWrapper(iTextSharp.text.pdf.PdfPTable table, int colspan = 1, bool includeBorderTop = false, bool includeBorderBottom = false)
+        private PdfPCell getCellWrapper(PdfPTable table, int colspan = 1, bool includeBorderTop = false, bool includeBorderBottom = false)
         {
             PdfPCell pdfPCell = new PdfPCell(table);
             pdfPCell.HorizontalAlignment = Element.ALIGN_LEFT;

@@ -36,9 +36,7 @@ namespace Reports
             };
 
 
-            string otros = $"";
-
-            PdfPCell cellTextOtros = new PdfPCell(new Phrase(otros, standarFont))
+            PdfPCell cellTextOtros = new PdfPCell(new Phrase("", standarFont))
             {
                 HorizontalAlignment = PdfPCell.ALIGN_LEFT,
                 VerticalAlignment = PdfPCell.ALIGN_TOP,

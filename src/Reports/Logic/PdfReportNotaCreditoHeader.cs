@@ -27,7 +27,7 @@ namespace Reports
             tableHeaderPage.AddCell(getCellWrapper(tableDatosTitulo(), 5, true, true));
             tableHeaderPage.AddCell(getCellWrapper(tableDatosEmisor(), 4, true, true));
 
-            tableHeaderPage.TotalWidth = document.PageSize.Width - 80; ;
+            tableHeaderPage.TotalWidth = document.PageSize.Width - 80;
             tableHeaderPage.WidthPercentage = 70;
             tableHeaderPage.WriteSelectedRows(0, -1, 40, document.PageSize.Height - 20, writer.DirectContent);
 
